@@ -6,8 +6,8 @@ using System.Web.SessionState;
 namespace ITA
 {
 	/// <summary>
-	/// Application class. Every handler is empty, so no application or session state is prepared at
-	/// start-up, and errors are not handled here.
+	/// Application class. Application_Start copies the store's base URI and credentials from
+	/// web.config's appSettings into Application state; errors are not handled here.
 	/// </summary>
 	public class Global : System.Web.HttpApplication
 	{
@@ -18,6 +18,10 @@ namespace ITA
 		
 		protected void Application_Start(Object sender, EventArgs e)
 		{
+			// The appSettings keys are the Common application keys; a missing key stays null.
+			foreach (string key in new string[] { ExchangeSDK.Application.ITA.Common.ApplicationBaseUri, ExchangeSDK.Application.ITA.Common.ApplicationUsername,
+				ExchangeSDK.Application.ITA.Common.ApplicationPassword, ExchangeSDK.Application.ITA.Common.ApplicationDomain })
+				Application[key] = System.Configuration.ConfigurationManager.AppSettings[key];
 
 		}
  

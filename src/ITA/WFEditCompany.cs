@@ -277,6 +277,7 @@ namespace ITA
 				if ( m_origCompanyUri != newCompanyURL)
 				{
 					ExchangeSDK.Application.ITA.Utility.RenameFolder(m_origCompanyUri, newCompanyURL);
+					m_CompanyContactUri = newCompanyURL + "/" + Common.CompanyContactItemName;
 				}
 			} 
 			catch

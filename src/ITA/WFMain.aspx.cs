@@ -144,7 +144,7 @@
 				int startRow = 0;
 				// The current page index and the page size go to the query. companies receives the
 				// total that the label shows.
-				view = oCompany.CompaniesDataView(Application[ExchangeSDK.Application.ITA.Common.SessionAppBaseUri].ToString(), out companies, out startRow, CompanyGrid.CurrentPageIndex, PAGE_SIZE, true);
+				view = oCompany.CompaniesDataView(Session[ExchangeSDK.Application.ITA.Common.SessionAppBaseUri].ToString(), out companies, out startRow, CompanyGrid.CurrentPageIndex, PAGE_SIZE, true);
 				if (view.Count == 0)
 				{
 					CompanyGrid.Visible = false;

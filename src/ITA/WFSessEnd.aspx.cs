@@ -68,8 +68,8 @@ namespace ITA
 	  {
 		try
 		{
-		  // Resources are read from the assembly that holds WFNewIssue.
-		  System.Reflection.Assembly thisExecutable = typeof(WFNewIssue).Module.Assembly;
+		  // Resources are read from the assembly that holds this page.
+		  System.Reflection.Assembly thisExecutable = typeof(WFSessEnd).Module.Assembly;
 		  		  
 		  // GetString returns null for a missing key, which leaves that label empty.
 		  ResourceManager lResourceManager = new ResourceManager("ITA.Application", thisExecutable); 

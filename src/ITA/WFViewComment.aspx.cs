@@ -54,6 +54,15 @@ namespace ITA
 		  return;
 		}
 
+		try
+		{
+		  PageLocalization();
+		}
+		catch (System.Exception err)
+		{
+		  LabelErrorText.Text = err.Message;
+		}
+
 		// Each missing session value throws on ToString. The labels filled before it keep their
 		// text, and the message goes to the error label.
 		try
