@@ -33,7 +33,7 @@ http {
   }
 }
 CONF
-trap 'kill $(jobs -p) 2>/dev/null' EXIT
+trap 'kill $(jobs -p) 2>/dev/null' EXIT INT TERM
 mono stubs/bin/Store.exe "$STORE" stubs/seed.txt > "$RUN/store.log" 2>&1 &
 fastcgi-mono-server4 /applications=/:"$RUN/www/" /socket=tcp:127.0.0.1:$FASTCGI > "$RUN/fastcgi.log" 2>&1 &
 nginx -c "$RUN/nginx.conf" -p "$RUN" &
