@@ -23,17 +23,19 @@ namespace ExchangeSDK.Application.ITA
 				table.Columns.Add(column);
 			}
 
-			for (int i = 0; countIssues && i < table.Rows.Count; i++)
+			if (countIssues)
 			{
-				DataRow row = table.Rows[i];
-				DataView issues = new Issues().IssuesDataView(row["href"] + Common.IssuesFolder + "/");
-				foreach (DataRowView issue in issues)
+				foreach (DataRow row in table.Rows)
 				{
-					string status = issue["status"].ToString();
-					if (status == "Active" || status == "Resolved" || status == "Closed")
-						row[status] = (int)row[status] + 1;
+					DataView issues = new Issues().IssuesDataView(row["href"] + Common.IssuesFolder + "/");
+					foreach (DataRowView issue in issues)
+					{
+						string status = issue["status"].ToString();
+						if (status == "Active" || status == "Resolved" || status == "Closed")
+							row[status] = (int)row[status] + 1;
+					}
+					row["Total"] = issues.Count;
 				}
-				row["Total"] = issues.Count;
 			}
 			total = table.Rows.Count;
 			startRow = pageIndex * pageSize;

@@ -49,9 +49,14 @@ namespace ExchangeSDK.Application.ITA
 			return Multistatus(new HTTPProtocolHandler().Search(folderUri, body), names);
 		}
 
-		private static int SplitAt(string name)
+		private static string Namespace(string name)
 		{
-			return name.LastIndexOfAny(new char[] { ':', '/' }) + 1;
+			return name.Substring(0, name.LastIndexOfAny(new char[] { ':', '/' }) + 1);
+		}
+
+		private static string Local(string name)
+		{
+			return name.Substring(Namespace(name).Length);
 		}
 
 		private static string PropElements(string[] names, string[] values)
@@ -59,11 +64,10 @@ namespace ExchangeSDK.Application.ITA
 			StringBuilder props = new StringBuilder();
 			for (int i = 0; i < names.Length; i++)
 			{
-				string local = names[i].Substring(SplitAt(names[i]));
-				props.Append("<b:" + local + " xmlns:b=\"" + names[i].Substring(0, SplitAt(names[i])) + "\">");
+				props.Append("<b:" + Local(names[i]) + " xmlns:b=\"" + Namespace(names[i]) + "\">");
 				if (values != null)
 					props.Append(SecurityElement.Escape(values[i]));
-				props.Append("</b:" + local + ">");
+				props.Append("</b:" + Local(names[i]) + ">");
 			}
 			return props.ToString();
 		}
@@ -75,7 +79,7 @@ namespace ExchangeSDK.Application.ITA
 			DataTable table = new DataTable();
 			table.Columns.Add("href");
 			foreach (string name in names)
-				table.Columns.Add(name.Substring(SplitAt(name)));
+				table.Columns.Add(Local(name));
 
 			foreach (XmlElement response in doc.GetElementsByTagName("response", "DAV:"))
 			{
@@ -83,8 +87,8 @@ namespace ExchangeSDK.Application.ITA
 				row["href"] = response.GetElementsByTagName("href", "DAV:")[0].InnerText;
 				foreach (string name in names)
 				{
-					XmlNodeList found = response.GetElementsByTagName(name.Substring(SplitAt(name)), name.Substring(0, SplitAt(name)));
-					row[name.Substring(SplitAt(name))] = found.Count > 0 ? found[0].InnerText : "";
+					XmlNodeList found = response.GetElementsByTagName(Local(name), Namespace(name));
+					row[Local(name)] = found.Count > 0 ? found[0].InnerText : "";
 				}
 				table.Rows.Add(row);
 			}
