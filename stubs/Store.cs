@@ -90,15 +90,14 @@ class Store
 		{
 			case "PROPFIND":
 				if (exists)
-					status = Multistatus(answer, new string[] { path }, PropNames(body), request.Url);
+					status = Multistatus(answer, new string[] { path }, Props(Parse(body), "propfind").Select(e => e.NamespaceURI + e.LocalName).ToArray(), request.Url);
 				break;
 			case "PROPPATCH":
 				status = Resources.ContainsKey(Parent(path)) ? 207 : 409;
 				if (status == 207)
 				{
 					Dictionary<string, string> props = Create(path);
-					XmlDocument doc = new XmlDocument();
-					doc.LoadXml(body);
+					XmlDocument doc = Parse(body);
 					foreach (XmlElement prop in Props(doc, "set"))
 						props[prop.NamespaceURI + prop.LocalName] = prop.InnerText;
 					foreach (XmlElement prop in Props(doc, "remove"))
@@ -153,12 +152,11 @@ class Store
 			.SelectMany(p => p.ChildNodes.OfType<XmlElement>());
 	}
 
-	static string[] PropNames(string body)
+	static XmlDocument Parse(string body)
 	{
 		XmlDocument doc = new XmlDocument();
 		doc.LoadXml(body);
-		return doc.GetElementsByTagName("prop", "DAV:").Cast<XmlElement>()
-			.SelectMany(p => p.ChildNodes.OfType<XmlElement>()).Select(e => e.NamespaceURI + e.LocalName).ToArray();
+		return doc;
 	}
 
 	// SELECT "p", ... FROM SCOPE('shallow traversal of "URI"') [WHERE "DAV:isfolder" = true|false]
@@ -166,9 +164,7 @@ class Store
 	// keeps only those rows and is answered with the total in Content-Range.
 	static int Search(HttpListenerContext context, StringBuilder answer, string body)
 	{
-		XmlDocument doc = new XmlDocument();
-		doc.LoadXml(body);
-		string sql = doc.GetElementsByTagName("sql", "DAV:")[0].InnerText;
+		string sql = Parse(body).GetElementsByTagName("sql", "DAV:")[0].InnerText;
 		Match m = Regex.Match(sql, "^\\s*SELECT (.+?) FROM SCOPE\\('shallow traversal of \"([^\"]*)\"'\\)(?: WHERE \"DAV:isfolder\" = (true|false))?(?: ORDER BY \"([^\"]+)\"( DESC)?)?\\s*$", RegexOptions.IgnoreCase);
 		if (!m.Success)
 			return 400;

@@ -25,9 +25,10 @@ namespace ExchangeSDK.Application.ITA
 
 			if (countIssues)
 			{
+				Issues issuesOfCompany = new Issues();
 				foreach (DataRow row in table.Rows)
 				{
-					DataView issues = new Issues().IssuesDataView(row["href"] + Common.IssuesFolder + "/");
+					DataView issues = issuesOfCompany.IssuesDataView(row["href"] + Common.IssuesFolder + "/");
 					foreach (DataRowView issue in issues)
 					{
 						string status = issue["status"].ToString();
