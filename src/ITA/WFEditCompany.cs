@@ -278,11 +278,20 @@ namespace ITA
 				{
 					ExchangeSDK.Application.ITA.Utility.RenameFolder(m_origCompanyUri, newCompanyURL);
 					m_CompanyContactUri = newCompanyURL + "/" + Common.CompanyContactItemName;
+					// A later save from this page starts from the renamed folder.
+					Session[Common.SessionCompanyUri] = Session[Common.SessionCompanyContactUri] = newCompanyURL + "/";
+					Session[Common.SessionCompanyName] = newCompanyName;
 				}
 			} 
-			catch
+			catch (System.Exception err)
 			{
-				//Don't throw yet, there are cases when the folder is already correct.
+				//Don't throw yet, there are cases when the folder is already correct: an unchanged
+				//name is moved onto itself. A failed rename to another name is shown.
+				if (newCompanyName != Session[Common.SessionCompanyName].ToString())
+				{
+					LabelErrorText.Text = err.Message;
+					return;
+				}
 			}
 
 			//Save the contact changes
@@ -323,13 +332,12 @@ namespace ITA
 
 			try 
 			{
-				// A nonzero result means the server did not accept the changes. The message is set
-				// here, but the method still returns normally to its caller.
+				// A nonzero result means the server did not accept the changes. It is thrown, so the
+				// caller shows the message and does not redirect.
 				uint retValue = thisContact.ModifyContact(m_CompanyContactUri);
 				if (retValue !=0)
 				{
-					LabelErrorText.Text =  Loc_ErrorMsg_Validation;
-					return;
+					throw new Exception(Loc_ErrorMsg_Validation);
 				}
 			} 
 			catch (Exception err1) 

@@ -52,7 +52,9 @@ namespace ITA.Tests
 			Assert.Equal("/ cannot be used in a company name.", page.Post("LinkSaveChanges", "TextCompanyName", "Dun/more").Text("LabelErrorText"));
 			Assert.Contains("at most 127", page.Post("LinkSaveChanges", "TextCompanyName", new string('x', 128)).Text("LabelErrorText"));
 
-			page.Post("LinkSaveChanges", "TextCompanyName", "Dunmore Print House", "TextJobTitle", "Director");
+			page.Post("LinkSaveChanges", "TextCompanyName", "Dunmore Print House", "TextFirstName", "", "TextLastName", "");
+			Assert.Equal("The company's contact details were not saved.", page.Text("LabelErrorText"));
+			page.Post("LinkSaveChanges", "TextFirstName", "Owen", "TextLastName", "Dunmore", "TextJobTitle", "Director");
 			Assert.EndsWith("WFCompanies.aspx", page.Url);
 			Assert.DoesNotContain("Dunmore Printing", page.Html);
 			Assert.Equal("Director", page.Click("Edit", "Dunmore Print House").Fields()["TextJobTitle"]);

@@ -217,9 +217,10 @@ namespace ExchangeSDK.DAV
 				throw ex;
 			}
 
+			System.Net.WebResponse objResponse = null;
 			try
 			{
-				System.Net.WebResponse objResponse = oHttpWebRequest.GetResponse();
+				objResponse = oHttpWebRequest.GetResponse();
         try
         {
           // Get returns null when the header is absent.
@@ -235,13 +236,16 @@ namespace ExchangeSDK.DAV
 				System.IO.StreamReader  sr = new System.IO.StreamReader(stream, encode);
 
 				sResult = sr.ReadToEnd();
-
-				objResponse.Close();
 			}
 			catch (Exception ex)
 			{
 				System.Diagnostics.Trace.WriteLine("Exiting Action with an EXCEPTION: " + ex.Message);
 				throw ex;
+			}
+			finally
+			{
+				if (objResponse != null)
+					objResponse.Close();
 			}
 			System.Diagnostics.Trace.WriteLine("Exiting Action Normally.");
 			return sResult;
@@ -252,7 +256,7 @@ namespace ExchangeSDK.DAV
 			try
 			{
 				System.Net.WebRequest oHttpWebRequest = System.Net.WebRequest.Create(Uri);
-				oHttpWebRequest.GetResponse();
+				oHttpWebRequest.GetResponse().Close();
 			}
 			catch (Exception ex)
 			{
