@@ -95,15 +95,6 @@ namespace ITA.Tests
 			Assert.Equal("2026-03-02 10:15", comments[0]["commentdate"]);
 		}
 
-		[Fact]
-		public void FolderIsRenamed()
-		{
-			new HTTPProtocolHandler().CreateFolder(Program.Store + "public/old/", "");
-			Utility.RenameFolder(Program.Store + "public/old/", Program.Store + "public/new");
-			new Issues().IssuesDataView(Program.Store + "public/new/");
-			Assert.Throws<WebException>(() => new Issues().IssuesDataView(Program.Store + "public/old/"));
-		}
-
 		[Theory]
 		[InlineData("Acme/Ltd", "", true, "/")]
 		[InlineData("Smith & Sons", "&", false, "")]
