@@ -83,8 +83,8 @@ namespace ITA
 			try
 			{
 				// A missing session entry is null, so ToString throws and the catch sends the user
-				// to the session-end page. sSession is never read; reading it is the check itself.
-				string sSession = Session[Common.SessionActive].ToString();
+				// to the session-end page. The value is not kept; reading it is the check itself.
+				Session[Common.SessionActive].ToString();
 				m_CompanyUri = Session[Common.SessionCompanyUri].ToString();
 				// The item name is appended to the folder held in session, so this is the URI of
 				// the contact item inside the company folder, not of the folder.

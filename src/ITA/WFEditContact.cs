@@ -89,7 +89,7 @@ namespace ITA
 			//Verify that the current user has a valid login session
 			try
 			{
-				string sSession = Session[Common.SessionActive].ToString();
+				Session[Common.SessionActive].ToString();
 				// The company name is read inside the session check, so a session without it is
 				// also sent to the session-end page.
 				TextSubTitle.Text = Session[Common.SessionCompanyName].ToString();

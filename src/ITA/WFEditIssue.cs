@@ -77,7 +77,7 @@ namespace ITA
 			//Verify that the current user has a valid login session
 			try
 			{
-				string sSession = Session[Common.SessionActive].ToString();
+				Session[Common.SessionActive].ToString();
 			}
 			catch 
 			{
