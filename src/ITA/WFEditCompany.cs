@@ -261,7 +261,6 @@ namespace ITA
 			}
 
 			//Rename the folder
-			string m_origCompanyUri = m_CompanyUri;
 			string newCompanyURL = "http://";
 			string[] aTempURL = m_CompanyUri.Split(new char[] {'/'});
 			for (int i=2; i<aTempURL.Length-2; i++)
@@ -274,9 +273,9 @@ namespace ITA
 			{
 				// The rename is attempted only when the URL built above differs from the stored
 				// one.
-				if ( m_origCompanyUri != newCompanyURL)
+				if ( m_CompanyUri != newCompanyURL)
 				{
-					ExchangeSDK.Application.ITA.Utility.RenameFolder(m_origCompanyUri, newCompanyURL);
+					ExchangeSDK.Application.ITA.Utility.RenameFolder(m_CompanyUri, newCompanyURL);
 					m_CompanyContactUri = newCompanyURL + "/" + Common.CompanyContactItemName;
 					// A later save from this page starts from the renamed folder.
 					Session[Common.SessionCompanyUri] = Session[Common.SessionCompanyContactUri] = newCompanyURL + "/";

@@ -117,8 +117,7 @@ namespace ITA
 				{
 					TextIssueTitle.Text = Session[Common.SessionIssueTitle].ToString();
 
-					string refID = Session[Common.SessionIssueReferenceID].ToString();
-					TextReferenceID.Text = refID;
+					TextReferenceID.Text = Session[Common.SessionIssueReferenceID].ToString();
 
 					// The issue status is one of "Active", "Closed" or "Resolved"
 					m_status = Session[Common.SessionIssueStatus].ToString();

@@ -69,10 +69,8 @@ namespace ITA
 		try
 		{
 		  // Resources are read from the assembly that holds this page.
-		  System.Reflection.Assembly thisExecutable = typeof(WFSessEnd).Module.Assembly;
-		  		  
 		  // GetString returns null for a missing key, which leaves that label empty.
-		  ResourceManager lResourceManager = new ResourceManager("ITA.Application", thisExecutable); 
+		  ResourceManager lResourceManager = new ResourceManager("ITA.Application", typeof(WFSessEnd).Module.Assembly); 
           
 		  LabelSubTitle.Text = lResourceManager.GetString("SessEnd_SubTitle");
 		  LinkHomePage.Text = lResourceManager.GetString("SessEnd_Link_HomePage");

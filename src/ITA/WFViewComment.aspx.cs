@@ -102,8 +102,7 @@ namespace ITA
 	  {
 		try
 		{
-		  System.Reflection.Assembly thisExecutable = typeof(WFViewComment).Module.Assembly;
-		  ResourceManager lResourceManager = new ResourceManager("ITA.Application", thisExecutable); 
+		  ResourceManager lResourceManager = new ResourceManager("ITA.Application", typeof(WFViewComment).Module.Assembly); 
 
 		  LabelPageName.Text = lResourceManager.GetString("ViewComment_PageName");
 		  LabelTitle.Text = lResourceManager.GetString("All_Title");
