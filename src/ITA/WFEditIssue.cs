@@ -172,20 +172,20 @@ namespace ITA
 		// the drop down will be visible. If the name is "Unassigned" or does not exist, the checkbox will 
 		// be checked. If supplied the mode will override the check. This function returns true if the "Unassigned"
 		// checkbox is determined to be checked. 
-		// if ret = false then UI will be customed for unassigned.
+		// if assigned = false then UI will be customed for unassigned.
 		private bool IsUnassignedAndSetUI(UnassignedMode mode)
 		{
-			// Inside this method ret true means assigned. The method returns the opposite, true
-			// when the UI has been set for unassigned.
-			bool ret = false;
+			// The method returns the opposite of assigned, true when the UI has been set for
+			// unassigned.
+			bool assigned = false;
 
 			switch (mode)
 			{    
 				case UnassignedMode.ForceAssigned:    
-					ret = true;
+					assigned = true;
 					break;
 				case UnassignedMode.ForceUnassigned:
-					ret = false;
+					assigned = false;
 					break;
 
 				case UnassignedMode.Evaluate: 
@@ -193,17 +193,17 @@ namespace ITA
 					// the current culture's resource string.
 					if (m_ContactNameIncoming.Length>0 && m_ContactNameIncoming!=Loc_NameOfUnassignedContact)
 					{
-						ret = true;
+						assigned = true;
 					}
 					else
 					{
-						ret = false;
+						assigned = false;
 					}
 					break;
 				default: break;
 			} // end switch(mode)
 
-			if (ret)
+			if (assigned)
 			{
 				CheckboxUnassigned.Checked = false;
 				LabelContactNameStatic.Visible = false;            // Don't show read-only "Unassigned"
