@@ -33,15 +33,9 @@ namespace ExchangeSDK.DAV
     /// </summary>
     public string Rename(string Uri, string NewUri)
     {
-      string Method;
-      int StartRow;
-
-      Method = "RENAME";
-      StartRow = 0;
-
       try
       {
-        return Action(Uri, Method, NewUri, StartRow, StartRow);
+        return Action(Uri, "RENAME", NewUri, 0, 0);
       }
     catch (Exception ex)
       {
@@ -50,17 +44,9 @@ namespace ExchangeSDK.DAV
     }
     public string Delete(string Uri)
     {
-      string Method;
-      string Body;
-      int StartRow;
-
-      Method = "DELETE";
-      Body = "";
-      StartRow = 0;
-
       try
       {
-        return Action(Uri, Method, Body, StartRow, StartRow);
+        return Action(Uri, "DELETE", "", 0, 0);
       }
       catch (Exception ex)
       {
@@ -69,15 +55,9 @@ namespace ExchangeSDK.DAV
     }
     public string Search(string Uri, string Body)
     {
-      string Method;
-      int StartRow;
-
-      Method = "SEARCH";
-      StartRow = 0;
-
       try
       {
-        return Action(Uri, Method, Body, StartRow, StartRow);
+        return Action(Uri, "SEARCH", Body, 0, 0);
       }
       catch (Exception ex)
       {
@@ -90,11 +70,9 @@ namespace ExchangeSDK.DAV
     /// </summary>
     public string SearchByRow(string Uri, string Body, int StartRow, int EndRow)
     {
-      string Method = "SEARCHBYROW";
-
       try
       {
-        return Action(Uri, Method, Body, StartRow, EndRow);
+        return Action(Uri, "SEARCHBYROW", Body, StartRow, EndRow);
       }
       catch (Exception ex)
       {
@@ -103,15 +81,9 @@ namespace ExchangeSDK.DAV
     }
 		public string Propfind(string Uri, string Body)
 		{
-			string Method;
-      int StartRow;
-
-			Method = "PROPFIND";
-      StartRow = 0;
-
 			try
 			{
-				return Action(Uri, Method, Body, StartRow, StartRow);
+				return Action(Uri, "PROPFIND", Body, 0, 0);
 			}
 			catch (Exception ex)
 			{
@@ -120,12 +92,9 @@ namespace ExchangeSDK.DAV
 		} // end of Propfind
     public string CreateFolder(string Uri, string Body)
     {
-      string Method = "MKCOL";
-      int StartRow = 0;
-
       try
       {
-        return Action(Uri, Method, Body, StartRow, StartRow);
+        return Action(Uri, "MKCOL", Body, 0, 0);
       }
       catch (Exception ex)
       {
@@ -134,12 +103,9 @@ namespace ExchangeSDK.DAV
     }
     public string Proppatch(string Uri, string Body)
     {
-      string Method = "PROPPATCH";
-      int StartRow = 0;
-
       try
       {
-        return Action(Uri, Method, Body, StartRow, StartRow);
+        return Action(Uri, "PROPPATCH", Body, 0, 0);
       }
       catch (Exception ex)
       {
