@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Threading;
 using Xunit;
 
@@ -29,11 +30,13 @@ namespace ITA.Tests
 			File.WriteAllLines(config + ".new", Array.FindAll(File.ReadAllLines(config), line => !line.Contains("key=\"Username\"")));
 			File.Delete(config);
 			File.Move(config + ".new", config);
-			Browser home = new Browser().Get("");
-			for (int i = 0; i < 30 && home.Text("LabelHelp") == ""; i++)
+			// The program restarts on the change; a request that meets the restart can fail, and is sent again.
+			Browser home = new Browser();
+			for (int i = 0; i < 30 && (home.Html == null || home.Text("LabelHelp") == ""); i++)
 			{
 				Thread.Sleep(1000);
-				home.Get("");
+				try { home.Get(""); }
+				catch (WebException) { }
 			}
 			Assert.Contains("credentials are not set", home.Text("LabelHelp"));
 			Assert.Contains("<a id=\"LinkManageCompanies\" class=\"aspNetDisabled\">", home.Html);
